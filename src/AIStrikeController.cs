@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Inherits every behaviour of StrikeController unchanged; it only gives the opponent its own
+/// component type.
+/// </summary>
+public class AIStrikeController : StrikeController
+{
+}
