@@ -7,6 +7,12 @@ public class Team : MonoBehaviour, IComparable<Team>
 
     public static readonly int MaxLevel = 3;
 
+    /// <summary>
+    /// The sides of a match, as MatchView.Highlight reads them: 0 is home, anything else guest.
+    /// </summary>
+    public const int Home = 0;
+    public const int Guest = 1;
+
     [SerializeField]
     private TeamModel _model;
 

@@ -1,0 +1,7 @@
+public enum GameMode
+{
+    Cup,
+    Leage,
+    Friendly,
+    Endless
+}

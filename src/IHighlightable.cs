@@ -1,0 +1,5 @@
+public interface IHighlightable
+{
+    void Highlight(int index);
+    void UnHighlight(int index);
+}

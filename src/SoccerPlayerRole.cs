@@ -1,0 +1,6 @@
+public enum SoccerPlayerRole
+{
+    Kicking,
+    Moving,
+    Walling
+}

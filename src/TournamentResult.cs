@@ -1,0 +1,6 @@
+public enum TournamentResult
+{
+    None,
+    Gold,
+    Silver
+}

@@ -1,0 +1,5 @@
+public enum WatchAdReason
+{
+    FreeCoins,
+    GetExtraLive
+}
