@@ -1,0 +1,7 @@
+// Engine stand-in: UnityEngine.Audio.AudioMixerGroup.
+namespace UnityEngine.Audio
+{
+    public class AudioMixerGroup : Object
+    {
+    }
+}

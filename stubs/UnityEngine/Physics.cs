@@ -1,0 +1,189 @@
+// Engine stand-in: UnityEngine.Physics (gravity, the fixed step with sphere contacts, raycasts).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Physics
+    {
+        public const int IgnoreRaycastLayer = 1 << 2;
+        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
+        public const int AllLayers = ~0;
+
+        /// <summary>Part of the normal speed a bounce keeps.</summary>
+        private const float Restitution = 0.5f;
+
+        /// <summary>Normal speeds below this come to rest instead of bouncing (Unity's default bounce threshold).</summary>
+        private const float BounceThreshold = 2f;
+
+        /// <summary>Shapes this close count as touching (Unity's default contact offset).</summary>
+        private const float ContactOffset = 0.01f;
+
+        private static HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
+
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+
+        #region STEP
+
+        /// <summary>
+        /// Moves every live non-kinematic body, then resolves the contacts of their spheres: a pair that
+        /// did not touch in the step before sends OnCollisionEnter (OnTriggerEnter for a trigger) to both.
+        /// </summary>
+        internal static void Step(float dt)
+        {
+            foreach (Rigidbody body in Host.Live<Rigidbody>())
+            {
+                body.Integrate(dt);
+            }
+            List<Collider> colliders = LiveColliders();
+            List<SphereCollider> spheres = colliders.OfType<SphereCollider>()
+                .Where(s => s.attachedRigidbody != null && !s.attachedRigidbody.isKinematic).ToList();
+            var touching = new HashSet<(Collider, Collider)>();
+            foreach (SphereCollider sphere in spheres)
+            {
+                foreach (Collider other in colliders)
+                {
+                    if (other == sphere || other.attachedRigidbody == sphere.attachedRigidbody
+                        || (other is SphereCollider s && spheres.IndexOf(s) >= 0 && spheres.IndexOf(s) < spheres.IndexOf(sphere)))
+                    {
+                        continue;
+                    }
+                    if (Overlap(sphere, other, out Vector3 normal, out Vector3 point, out float depth))
+                    {
+                        touching.Add((sphere, other));
+                        bool entered = !_touching.Contains((sphere, other));
+                        if (sphere.isTrigger || other.isTrigger)
+                        {
+                            if (entered)
+                            {
+                                sphere.gameObject.SendMessageToAll("OnTriggerEnter", other);
+                                other.gameObject.SendMessageToAll("OnTriggerEnter", sphere);
+                            }
+                            continue;
+                        }
+                        Vector3 relative = Resolve(sphere.attachedRigidbody, other.attachedRigidbody, normal, depth);
+                        if (entered)
+                        {
+                            sphere.gameObject.SendMessageToAll("OnCollisionEnter", Describe(other, sphere, point, normal, relative));
+                            other.gameObject.SendMessageToAll("OnCollisionEnter", Describe(sphere, other, point, -normal, -relative));
+                        }
+                    }
+                }
+            }
+            _touching = touching;
+        }
+
+        private static List<Collider> LiveColliders()
+        {
+            return Host.Live<Collider>().Where(c => c.enabled).ToList();
+        }
+
+        /// <summary>Whether the sphere touches the other shape; normal points from the other toward the sphere.</summary>
+        private static bool Overlap(SphereCollider sphere, Collider other, out Vector3 normal, out Vector3 point, out float depth)
+        {
+            Vector3 center = sphere.worldCenter;
+            float radius = sphere.worldRadius, distance;
+            if (other is SphereCollider otherSphere)
+            {
+                Vector3 offset = center - otherSphere.worldCenter;
+                distance = offset.magnitude;
+                normal = distance > 0f ? offset / distance : Vector3.up;
+                point = otherSphere.worldCenter + normal * otherSphere.worldRadius;
+                depth = radius + otherSphere.worldRadius - distance;
+                return depth > -ContactOffset;
+            }
+            Bounds box = other.bounds;
+            point = box.ClosestPoint(center);
+            distance = (center - point).magnitude;
+            if (distance > 0f)
+            {
+                normal = (center - point) / distance;
+                depth = radius - distance;
+                return depth > -ContactOffset;
+            }
+            // The centre is inside the box: leave through the nearest face.
+            depth = float.PositiveInfinity;
+            normal = Vector3.up;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                float c = BoxCollider.Axis(center, axis);
+                float toMin = c - BoxCollider.Axis(box.min, axis), toMax = BoxCollider.Axis(box.max, axis) - c;
+                if (Math.Min(toMin, toMax) + radius < depth)
+                {
+                    depth = Math.Min(toMin, toMax) + radius;
+                    normal = BoxCollider.Axis(Vector3.zero, axis, toMax <= toMin ? 1f : -1f);
+                    point = BoxCollider.Axis(center, axis, toMax <= toMin ? BoxCollider.Axis(box.max, axis) : BoxCollider.Axis(box.min, axis));
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Pushes the bodies apart along the normal and bounces their approach speed; returns the
+        /// other's velocity relative to the sphere's body before the bounce.
+        /// </summary>
+        private static Vector3 Resolve(Rigidbody body, Rigidbody other, Vector3 normal, float depth)
+        {
+            bool otherMoves = other != null && !other.isKinematic;
+            Vector3 otherVelocity = other != null ? other.velocity : Vector3.zero;
+            Vector3 relative = otherVelocity - body.velocity;
+            float share = otherMoves ? other.mass / (body.mass + other.mass) : 1f;
+            if (depth > 0f)
+            {
+                body.transform.position += normal * (depth * share);
+                if (otherMoves) other.transform.position -= normal * (depth * (1f - share));
+            }
+            float approach = Vector3.Dot(relative, normal);
+            if (approach > 0f)
+            {
+                float change = approach > BounceThreshold ? approach * (1f + Restitution) : approach;
+                body.velocity += normal * (change * share);
+                if (otherMoves) other.velocity -= normal * (change * (1f - share));
+            }
+            return relative;
+        }
+
+        private static Collision Describe(Collider other, Collider receiver, Vector3 point, Vector3 normal, Vector3 relative)
+        {
+            var contact = new ContactPoint { point = point, normal = normal, thisCollider = receiver, otherCollider = other };
+            return new Collision { collider = other, relativeVelocity = relative, contacts = new[] { contact } };
+        }
+
+        #endregion
+
+        #region RAYCASTS
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            hitInfo = default(RaycastHit);
+            foreach (Collider collider in LiveColliders())
+            {
+                if ((layerMask & (1 << collider.gameObject.layer)) == 0) continue;
+                float distance = collider.Intersect(ray, out Vector3 normal);
+                if (distance >= 0f && distance <= maxDistance && (hitInfo.collider == null || distance < hitInfo.distance))
+                {
+                    hitInfo = new RaycastHit { point = ray.GetPoint(distance), normal = normal, distance = distance, collider = collider };
+                }
+            }
+            return hitInfo.collider != null;
+        }
+
+        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            return Raycast(ray, out RaycastHit _, maxDistance, layerMask);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            return Raycast(new Ray(origin, direction), out RaycastHit _, maxDistance, layerMask);
+        }
+
+        #endregion
+    }
+}

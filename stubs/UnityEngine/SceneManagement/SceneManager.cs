@@ -1,0 +1,39 @@
+// Engine stand-in: UnityEngine.SceneManagement (scene loading through the host's registered builders).
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single,
+        Additive
+    }
+
+    public struct Scene
+    {
+        public string name { get; internal set; }
+
+    }
+
+    public static class SceneManager
+    {
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+        public static void LoadScene(string sceneName) => Host.pendingScene = sceneName;
+
+        /// <summary>
+        /// By build index: the scenes in the order the host registered them.
+        /// </summary>
+        public static void LoadScene(int sceneBuildIndex) => LoadScene(Host.SceneName(sceneBuildIndex));
+
+        public static Scene GetActiveScene() => new Scene { name = Host.activeScene };
+
+        internal static void RaiseSceneLoaded(string name)
+        {
+            if (sceneLoaded != null)
+            {
+                sceneLoaded(new Scene { name = name }, LoadSceneMode.Single);
+            }
+        }
+    }
+}
