@@ -244,7 +244,7 @@ public static class Program
         {
             s.AppendLine(PathOf(text.transform) + ": " + text.text);
         }
-        foreach (var image in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.enabled && i.sprite != null))
+        foreach (var image in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.enabled && i.sprite != null && i.color.a > 0))
         {
             s.AppendLine(PathOf(image.transform) + " [" + image.sprite.name + "]");
         }

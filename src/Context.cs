@@ -195,10 +195,11 @@ public class Leage : MonoBehaviour, ICompetition
     {
         ApplyLastUserMatchResult();
         // The return skips SimulateCurrentTourRestMatches, because the final tour index has no
-        // entry in _restLeageTeamsMathes.
+        // entry in _restLeageTeamsMathes; the table is still sorted for the final position.
         if (LastTour)
         {
             _isActive = false;
+            SortTeamsInTable();
             if (OnLastMatchLeft != null)
                 OnLastMatchLeft();
             return;
@@ -391,6 +392,9 @@ public class Leage : MonoBehaviour, ICompetition
 
     private void SimulateCurrentUserMatch()
     {
+        // Only the result is drawn and stored; the next ContinueLeage applies it to the teams.
+        _currentUserMatch.Result = (MatchResult)UnityEngine.Random.Range(0, 3);
+        SaveCurrentMatchResult(_currentUserMatch.Result);
     }
 
     private void SimulateCurrentUserMatch(MatchResult matchResult)
