@@ -22,6 +22,7 @@ public class GameManager : MonoBehaviour
     public bool LeageGameSavesExist { get { return Leage.Instance.LeageMarker == 1 && DataManagingUtility<LeageData>.DataExists("/Leage_save.binary"); } }
     public ICompetition CurrentCompetition { get { return _currentCompetition; } }
     public GameMode CurrentGameMode { get { return _currentGameMode; } }
+    public Tournament CurrentCupTournament { get { return _currentCupTournament; } }
 
     void Awake()
     {
@@ -226,6 +227,7 @@ public class GameManager : MonoBehaviour
         DeleteCompetition();
         Cup.Instance.StartNewCup();
         UIController.Instance.ShowGroupStageScreen();
+        ResetGroupStageMode();
     }
 
     public void StartCupAgain()
@@ -236,6 +238,7 @@ public class GameManager : MonoBehaviour
     public void ContinueCup()
     {
         UIController.Instance.ShowGroupStageScreen();
+        ResetGroupStageMode();
         Cup.Instance.ContinueCup();
     }
 
@@ -346,7 +349,7 @@ public class GameManager : MonoBehaviour
         UIController.Instance.SetWonTeamInfo(_currentCompetition.UserTeamModel);
         // Result and features are saved before the reward is read, then the competition is deleted
         // last.
-        UpdateCompetitionFeatures();
+        UpdateCompetitionFeatures(TournamentResult.Gold);
         PlayerStatisticsHandler.IncrementCurrencyCount(_currentCompetition.Features.Reward);
         UIController.Instance.SetRweardInfo(_currentCompetition.Features);
         UIController.Instance.SetIconInResultScreen(_currentCompetition.Features.TournamentType);
@@ -358,15 +361,14 @@ public class GameManager : MonoBehaviour
     private void OnSecondPlace()
     {
         UIController.Instance.SetSecondPlaceTeamInfo(_currentCompetition.UserTeamModel);
-        UpdateCompetitionFeatures();
+        UpdateCompetitionFeatures(TournamentResult.Silver);
         UIController.Instance.ShowSecondPlaceScreen();
         DeleteCompetition();
     }
 
-    private void UpdateCompetitionFeatures()
+    private void UpdateCompetitionFeatures(TournamentResult tournamentResult)
     {
-        // Second place also records Gold, the same result as a win.
-        _currentCompetition.SetCompetitionResult(TournamentResult.Gold);
+        _currentCompetition.SetCompetitionResult(tournamentResult);
         _currentCompetition.SaveCompetitionFeatures();
     }
 
