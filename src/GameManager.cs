@@ -309,6 +309,8 @@ public class GameManager : MonoBehaviour
 
     public void QuitMatch()
     {
+        // A match left while paused must not leave the menu and the next match with time stopped.
+        TurnOnTime();
         LevelLoader.Instance.LoadMenu();
     }
 
