@@ -57,6 +57,12 @@ public static class MenuScene
             }));
             Set(c, "_cupView", view);
         });
+        // A bracket row's loser masks are images, hidden until SetMask shows the loser's.
+        foreach (var mask in screen("_playOffScreen").GetComponentsInChildren<Transform>(true).Where(t => t.name.EndsWith("MatchResultMask")))
+        {
+            mask.gameObject.AddComponent<Image>().sprite = new Sprite { name = "Mask" };
+            mask.gameObject.SetActive(false);
+        }
         Scene.Add<Leage>("Leage", null, l =>
         {
             var view = new LeageView();
@@ -86,6 +92,8 @@ public static class MenuScene
         for (var i = 0; i < 7; i++)
         {
             storage.transform.Find("_tournamentViews[" + i + "]").SetParent(scrollRect.transform, false);
+            // The locked panel is a padlock image, as in the editor.
+            scrollRect.transform.Find("_tournamentViews[" + i + "]/_lockedPanel").gameObject.AddComponent<Image>().sprite = new Sprite { name = "Lock" };
         }
         var indicator = Scene.Add<ScrollBarIndicator>("ScrollBarIndicator", screen("_cupSelectionScreen"), s =>
         {

@@ -153,8 +153,8 @@ public class MatchView : MonoBehaviour, IHighlightable
     #region Methods which setting a view for a Match reaction
 
     /// <summary>
-    /// Only Draw changes the score sprites, and it sets both sides to the draw icon. Won, Lose and
-    /// None leave them as they are.
+    /// Each side gets the icon of the result from its own view, so a draw sets both to the draw
+    /// icon. None leaves them as they are.
     /// </summary>
     public void SetMatchResult(MatchResult matchResult)
     {
@@ -162,15 +162,8 @@ public class MatchView : MonoBehaviour, IHighlightable
         if (matchResult == MatchResult.None)
             return;
 
-        if (matchResult == MatchResult.Won)
-            return;
-
-        if (matchResult == MatchResult.Draw)
-        {
-            _homeTeamScoreHolder.sprite = GetScoreIcon(MatchResult.Draw);
-            _guestTeamScoreHolder.sprite = GetScoreIcon(MatchResult.Draw);
-            return;
-        }
+        _homeTeamScoreHolder.sprite = GetScoreIcon(matchResult);
+        _guestTeamScoreHolder.sprite = GetScoreIcon(Match<TeamModel>.ReverseMatchResult(matchResult));
     }
 
     #endregion

@@ -104,6 +104,9 @@ public class CupTests
         Assert.Equal("PlayOff1", Cup.Instance.CurrentStageName);
         Play(game, MatchResult.Won);
         Assert.True(ScreenIsShown("_playOffScreen"));
+        string bracket = game.Run("screen");
+        Assert.Contains("MatchResultMask [Mask]", bracket);
+        Assert.Contains("ScoreHolder [_victoryMatchResultIcon]", bracket);
         Play(game, MatchResult.Won);
         Assert.Equal("Final", Cup.Instance.CurrentStageName);
         game.Run("call GameManager.GoToNextCupMatch");

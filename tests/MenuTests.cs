@@ -54,6 +54,7 @@ public class MenuTests
             var screen = game.Run("call GameManager.GoToCupSelection", "screen");
             Assert.Contains("_tournamentViews[0]/_title: AMATEUR", screen);
             Assert.Contains("_tournamentViews[1]/_priceToUnlock: 100", screen);
+            Assert.Contains("_tournamentViews[1]/_lockedPanel [Lock]", screen);
             Assert.Equal("False", game.Run("call TournamentsStorage.CanBeUnlocked 1"));
             game.Run("call TournamentsStorage.UnlockCupFeature 1");
             Assert.False(TournamentsStorage.CupFeaturesList[1].IsUnlocked);
@@ -82,6 +83,7 @@ public class MenuTests
             screen = game.Run("call GameManager.SimulateMatch", "screen");
             Assert.Contains("screen: UIController/_leageMatchResultScreen", screen);
             Assert.NotEqual(MatchResult.None, Leage.Instance.CurrentUserMatch.Result);
+            Assert.Contains("_matchResultView/_homeTeamScoreHolder [_", screen);
             screen = game.Run("call GameManager.StartLeage", "screen");
             Assert.Contains("_matchDayNumberHolder: 2", screen);
             // 8 teams: the user's match and the 6 others of the first tour, each counted once.
