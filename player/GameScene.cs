@@ -153,6 +153,8 @@ public static class GameScene
         }
         resultScreen.Find("_victoryButton").gameObject.AddComponent<Button>().onClick.AddListener(logic.CompleteMatch);
         resultScreen.Find("_loseAndDrawButton").gameObject.AddComponent<Button>().onClick.AddListener(logic.CompleteMatch);
+        // Only a result other than a win shows the lose and draw button (InMatchResultView.SetContinueButton).
+        resultScreen.Find("_loseAndDrawButton").gameObject.SetActive(false);
         Button("WatchAdButton", resultScreen.Find("_adPanel"), () => UnityAds.Instance.ShowRewardedVideo(WatchAdReason.GetExtraLive));
     }
 

@@ -78,6 +78,7 @@ public class MatchTests
             Assert.Equal("5", ResultText("_userTeamScore"));
             Assert.Equal(aiGoals.ToString(), ResultText("_aiTeamScore"));
             Assert.False(ResultObjectShown("_adPanel"));
+            Assert.False(ResultObjectShown("_loseAndDrawButton"));
             Assert.Equal(5, Statistics().ScoredGoals);
             Assert.Equal(1, Statistics().MatchVictories);
 
