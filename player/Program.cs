@@ -67,8 +67,7 @@ public static class Program
                     return Click(words[1]);
                 case "swipe":
                     var n = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
-                    Swipe(new Vector2(n[0], n[1]), new Vector2(n[2], n[3]), n.Length > 4 ? n[4] : 0.2f);
-                    return "";
+                    return Swipe(new Vector2(n[0], n[1]), new Vector2(n[2], n[3]), n.Length > 4 ? n[4] : 0.2f);
                 case "wait":
                     Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
                     return "";
@@ -205,7 +204,7 @@ public static class Program
     /// <summary>
     /// One finger from a to b: Began at a, Moved over the frames of the given time, Ended at b.
     /// </summary>
-    private static void Swipe(Vector2 a, Vector2 b, float seconds)
+    private static string Swipe(Vector2 a, Vector2 b, float seconds)
     {
         int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
         var last = a;
@@ -216,7 +215,10 @@ public static class Program
             Touch(p, p - last, TouchPhase.Moved);
             last = p;
         }
+        // The line drawn so far, as it stands before the release clears it.
+        var lines = Lines();
         Touch(b, Vector2.zero, TouchPhase.Ended);
+        return lines;
     }
 
     private static void Touch(Vector2 position, Vector2 delta, TouchPhase phase)
@@ -256,17 +258,24 @@ public static class Program
         {
             s.AppendLine("sound: " + PathOf(shot.a.transform) + " [" + shot.clip.name + "]");
         }
-        foreach (var line in UnityEngine.Object.FindObjectsOfType<LineRenderer>().Where(l => l.enabled && l.positionCount > 0))
-        {
-            var points = Enumerable.Range(0, line.positionCount).Select(i => line.GetPosition(i).ToString());
-            s.AppendLine("line: " + PathOf(line.transform) + " " + string.Join(" ", points) + " colours " + line.startColor + " " + line.endColor);
-        }
+        s.Append(Lines());
         foreach (var ad in Advertisement.shown.Skip(_adsReported))
         {
             s.AppendLine("ad: " + ad);
         }
         _adsReported = Advertisement.shown.Count;
         return s.ToString().TrimEnd();
+    }
+
+    private static string Lines()
+    {
+        var s = new StringBuilder();
+        foreach (var line in UnityEngine.Object.FindObjectsOfType<LineRenderer>().Where(l => l.enabled && l.positionCount > 0))
+        {
+            var points = Enumerable.Range(0, line.positionCount).Select(i => line.GetPosition(i).ToString());
+            s.AppendLine("line: " + PathOf(line.transform) + " " + string.Join(" ", points) + " colours " + line.startColor + " " + line.endColor);
+        }
+        return s.ToString();
     }
 
     private static string PathOf(Transform t)

@@ -102,18 +102,24 @@ namespace UnityEngine
                 depth = radius - distance;
                 return depth > -ContactOffset;
             }
-            // The centre is inside the box: leave through the nearest face.
+            // The centre is inside the box: a fast sphere leaves through the face it came in by (the
+            // slab its centre entered last during the step), a resting one through the nearest face.
+            Vector3 before = center - sphere.attachedRigidbody.velocity * Time.fixedDeltaTime;
+            float latest = 0f;
             depth = float.PositiveInfinity;
             normal = Vector3.up;
             for (int axis = 0; axis < 3; axis++)
             {
-                float c = BoxCollider.Axis(center, axis);
-                float toMin = c - BoxCollider.Axis(box.min, axis), toMax = BoxCollider.Axis(box.max, axis) - c;
-                if (Math.Min(toMin, toMax) + radius < depth)
+                float c = BoxCollider.Axis(center, axis), b = BoxCollider.Axis(before, axis);
+                float min = BoxCollider.Axis(box.min, axis), max = BoxCollider.Axis(box.max, axis);
+                float outside = Math.Max(min - b, b - max), entered = outside / Math.Abs(c - b);
+                bool up = b > max || (outside <= 0f && max - c <= c - min);
+                if (outside > 0f ? entered > latest : latest == 0f && Math.Min(c - min, max - c) + radius < depth)
                 {
-                    depth = Math.Min(toMin, toMax) + radius;
-                    normal = BoxCollider.Axis(Vector3.zero, axis, toMax <= toMin ? 1f : -1f);
-                    point = BoxCollider.Axis(center, axis, toMax <= toMin ? BoxCollider.Axis(box.max, axis) : BoxCollider.Axis(box.min, axis));
+                    latest = outside > 0f ? entered : 0f;
+                    depth = (up ? max - c : c - min) + radius;
+                    normal = BoxCollider.Axis(Vector3.zero, axis, up ? 1f : -1f);
+                    point = BoxCollider.Axis(center, axis, up ? max : min);
                 }
             }
             return true;
