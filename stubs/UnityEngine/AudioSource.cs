@@ -6,25 +6,21 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         public int samples { get; private set; }
-        public int channels { get; private set; }
         public int frequency { get; private set; }
 
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
 
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
     }
 
     public sealed class AudioSource : Behaviour
     {
-        private bool _paused;
-
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float maxDistance { get; set; } = 500f;
-        public float spatialBlend { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public bool isPlaying { get; private set; }
         public float time { get; set; }
@@ -47,22 +43,14 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = clip != null && isActiveAndEnabled;
-            _paused = false;
             time = 0f;
         }
 
         public void Stop()
         {
             isPlaying = false;
-            _paused = false;
             time = 0f;
             oneShots.Clear();
-        }
-
-        public void Pause()
-        {
-            _paused = isPlaying;
-            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)

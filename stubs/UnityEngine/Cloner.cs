@@ -8,8 +8,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, bool placed = false,
-            Vector3 position = default(Vector3), Quaternion rotation = default(Quaternion))
+        internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
         {
             var source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null)
@@ -41,11 +40,6 @@ namespace UnityEngine
             {
                 t.position = source.transform.position;
                 t.rotation = source.transform.rotation;
-            }
-            if (placed)
-            {
-                t.position = position;
-                t.rotation = rotation;
             }
             root.SetActive(source.activeSelf);
             return map[original];

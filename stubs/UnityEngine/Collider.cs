@@ -17,7 +17,7 @@ namespace UnityEngine
         public abstract Bounds bounds { get; }
 
         /// <summary>Distance along the ray to where it enters the shape, or -1 (rays starting inside miss).</summary>
-        internal abstract float Intersect(Ray ray, out Vector3 normal);
+        internal abstract float Intersect(Ray ray);
 
         internal static Vector3 Abs(Vector3 v)
         {
@@ -46,15 +46,13 @@ namespace UnityEngine
             get { return new Bounds(worldCenter, Vector3.one * (2f * worldRadius)); }
         }
 
-        internal override float Intersect(Ray ray, out Vector3 normal)
+        internal override float Intersect(Ray ray)
         {
-            normal = Vector3.zero;
             Vector3 offset = ray.origin - worldCenter;
             float r = worldRadius, b = Vector3.Dot(offset, ray.direction), c = offset.sqrMagnitude - r * r;
             float discriminant = b * b - c;
             if (c <= 0f || b > 0f || discriminant < 0f) return -1f;
             float distance = -b - (float)Math.Sqrt(discriminant);
-            normal = (ray.GetPoint(distance) - worldCenter).normalized;
             return distance;
         }
     }
@@ -69,9 +67,8 @@ namespace UnityEngine
             get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, Abs(transform.lossyScale))); }
         }
 
-        internal override float Intersect(Ray ray, out Vector3 normal)
+        internal override float Intersect(Ray ray)
         {
-            normal = Vector3.zero;
             Bounds box = bounds;
             if (box.Contains(ray.origin)) return -1f;
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
@@ -88,7 +85,6 @@ namespace UnityEngine
                 if (Math.Min(t1, t2) > near)
                 {
                     near = Math.Min(t1, t2);
-                    normal = Axis(Vector3.zero, axis, direction > 0f ? -1f : 1f);
                 }
                 far = Math.Min(far, Math.Max(t1, t2));
             }

@@ -1,6 +1,4 @@
 // Engine stand-in: UnityEngine.Component and UnityEngine.Behaviour.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -27,15 +25,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return gameObject.GetComponentInChildren<T>(includeInactive);
-        }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {

@@ -1,4 +1,4 @@
-// Engine stand-in: UnityEngine.GameObject (components, activation, tags, lookup).
+// Engine stand-in: UnityEngine.GameObject (components, activation, tags).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,10 +11,6 @@ namespace UnityEngine
         internal bool kept;
         internal bool asset;
         private bool _activeSelf = true;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, false)
         {
@@ -30,8 +26,6 @@ namespace UnityEngine
             }
             AddComponent(typeof(Transform));
         }
-
-        public GameObject gameObject => this;
 
         public Transform transform => (Transform)components[0];
 
@@ -108,13 +102,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
 
-        public Component[] GetComponents(Type type) => components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return Tree(this, includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
@@ -166,18 +153,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        #endregion
-
-        #region FIND
-
-        public static GameObject Find(string name) => Host.objects.FirstOrDefault(g => g.activeInHierarchy && !g.destroyed && g.name == name);
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Host.objects.Where(g => g.activeInHierarchy && !g.destroyed && g.tag == tag).ToArray();
 
         #endregion
     }

@@ -15,7 +15,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public float at;
-            public float repeat;
         }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -26,7 +25,6 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, float>> _timedDestroys = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
         private static readonly Dictionary<(Type, string), (MethodInfo, MethodInfo)> _methods = new Dictionary<(Type, string), (MethodInfo, MethodInfo)>();
-        private static readonly List<string> _sceneNames = new List<string>();
         private static Touch[] _nextTouches;
         private static float _fixedAccumulator;
         private static string _dataPath;
@@ -53,14 +51,8 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build)
         {
-            if (!_scenes.ContainsKey(name))
-            {
-                _sceneNames.Add(name);
-            }
             _scenes[name] = build;
         }
-
-        internal static string SceneName(int index) => _sceneNames[index];
 
         public static void Touches(params Touch[] touches) => _nextTouches = touches;
 
@@ -71,8 +63,6 @@ namespace UnityEngine
             CurrentTouches = _nextTouches ?? new Touch[0];
             _nextTouches = null;
             Time.frameCount++;
-            Time.unscaledDeltaTime = seconds;
-            Time.unscaledTime += seconds;
             float scaled = seconds * Time.timeScale;
             Time.time += scaled;
             Time.deltaTime = scaled;
@@ -160,14 +150,7 @@ namespace UnityEngine
                 }
                 else if (Time.time >= timer.at && invokes.Contains(timer))
                 {
-                    if (timer.repeat < 0f)
-                    {
-                        invokes.Remove(timer);
-                    }
-                    else
-                    {
-                        timer.at += Math.Max(timer.repeat, 1e-4f);
-                    }
+                    invokes.Remove(timer);
                     Send(timer.owner, timer.method, null);
                 }
             }
@@ -425,7 +408,7 @@ namespace UnityEngine
             _nextTouches = null;
             CurrentTouches = new Touch[0];
             _fixedAccumulator = 0f;
-            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.fixedTime = 0f;
+            Time.time = Time.deltaTime = Time.fixedTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
         }

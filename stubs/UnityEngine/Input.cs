@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
         Ended,
         Canceled
     }
@@ -23,8 +22,6 @@ namespace UnityEngine
     public static class Input
     {
         public static int touchCount { get { return Host.CurrentTouches.Length; } }
-
-        public static Touch[] touches { get { return (Touch[])Host.CurrentTouches.Clone(); } }
 
         public static Touch GetTouch(int index)
         {

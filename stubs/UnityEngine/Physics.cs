@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         /// <summary>Part of the normal speed a bounce keeps.</summary>
         private const float Restitution = 0.5f;
@@ -62,11 +61,11 @@ namespace UnityEngine
                             }
                             continue;
                         }
-                        Vector3 relative = Resolve(sphere.attachedRigidbody, other.attachedRigidbody, normal, depth);
+                        Resolve(sphere.attachedRigidbody, other.attachedRigidbody, normal, depth);
                         if (entered)
                         {
-                            sphere.gameObject.SendMessageToAll("OnCollisionEnter", Describe(other, sphere, point, normal, relative));
-                            other.gameObject.SendMessageToAll("OnCollisionEnter", Describe(sphere, other, point, -normal, -relative));
+                            sphere.gameObject.SendMessageToAll("OnCollisionEnter", Describe(other, point));
+                            other.gameObject.SendMessageToAll("OnCollisionEnter", Describe(sphere, point));
                         }
                     }
                 }
@@ -126,10 +125,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Pushes the bodies apart along the normal and bounces their approach speed; returns the
-        /// other's velocity relative to the sphere's body before the bounce.
+        /// Pushes the bodies apart along the normal and bounces their approach speed.
         /// </summary>
-        private static Vector3 Resolve(Rigidbody body, Rigidbody other, Vector3 normal, float depth)
+        private static void Resolve(Rigidbody body, Rigidbody other, Vector3 normal, float depth)
         {
             bool otherMoves = other != null && !other.isKinematic;
             Vector3 otherVelocity = other != null ? other.velocity : Vector3.zero;
@@ -147,13 +145,12 @@ namespace UnityEngine
                 body.velocity += normal * (change * share);
                 if (otherMoves) other.velocity -= normal * (change * (1f - share));
             }
-            return relative;
         }
 
-        private static Collision Describe(Collider other, Collider receiver, Vector3 point, Vector3 normal, Vector3 relative)
+        private static Collision Describe(Collider other, Vector3 point)
         {
-            var contact = new ContactPoint { point = point, normal = normal, thisCollider = receiver, otherCollider = other };
-            return new Collision { collider = other, relativeVelocity = relative, contacts = new[] { contact } };
+            var contact = new ContactPoint { point = point };
+            return new Collision { collider = other, contacts = new[] { contact } };
         }
 
         #endregion
@@ -166,28 +163,13 @@ namespace UnityEngine
             foreach (Collider collider in LiveColliders())
             {
                 if ((layerMask & (1 << collider.gameObject.layer)) == 0) continue;
-                float distance = collider.Intersect(ray, out Vector3 normal);
+                float distance = collider.Intersect(ray);
                 if (distance >= 0f && distance <= maxDistance && (hitInfo.collider == null || distance < hitInfo.distance))
                 {
-                    hitInfo = new RaycastHit { point = ray.GetPoint(distance), normal = normal, distance = distance, collider = collider };
+                    hitInfo = new RaycastHit { point = ray.GetPoint(distance), distance = distance, collider = collider };
                 }
             }
             return hitInfo.collider != null;
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(ray, out RaycastHit _, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(new Ray(origin, direction), out RaycastHit _, maxDistance, layerMask);
         }
 
         #endregion

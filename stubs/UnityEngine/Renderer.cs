@@ -1,4 +1,4 @@
-// Engine stand-in: UnityEngine.Renderer, MeshRenderer, LineRenderer, Material, Texture, Texture2D and Sprite.
+// Engine stand-in: UnityEngine.Renderer, LineRenderer, Material, Texture, Texture2D and Sprite.
 using System.Linq;
 
 namespace UnityEngine
@@ -9,14 +9,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
-
-        public int width { get; private set; }
-        public int height { get; private set; }
     }
 
     public sealed class Sprite : Object
@@ -25,17 +17,9 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material(Material source)
-        {
-            name = source.name;
-            mainTexture = source.mainTexture;
-            color = source.color;
-        }
-
         public Material(string name) => this.name = name;
 
         public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class Renderer : Component
@@ -56,20 +40,8 @@ namespace UnityEngine
         public Material material
         {
             get { return _materials.Length > 0 ? _materials[0] : null; }
-            set
-            {
-                if (_materials.Length == 0)
-                {
-                    _materials = new Material[1];
-                }
-                _materials[0] = value;
-            }
         }
 
-    }
-
-    public class MeshRenderer : Renderer
-    {
     }
 
     public sealed class LineRenderer : Renderer
@@ -78,8 +50,6 @@ namespace UnityEngine
 
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
         public int positionCount
         {
             get { return _positions.Length; }

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -14,8 +13,6 @@ namespace UnityEngine
         public TextAsset(string text) => this.text = text;
 
         public string text { get; private set; }
-
-        public override string ToString() => text;
     }
 
     public static class Resources

@@ -1,12 +1,10 @@
-// Engine stand-in: UnityEngine.Time (scaled and unscaled clocks advanced by the host's frames).
+// Engine stand-in: UnityEngine.Time (clocks advanced by the host's frames).
 namespace UnityEngine
 {
     public static class Time
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;

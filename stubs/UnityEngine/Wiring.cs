@@ -1,6 +1,5 @@
 // Engine stand-in: the host's scene wiring (fills null serialized references as a scene file would).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.Audio;
 

@@ -1,5 +1,4 @@
 // Engine stand-in: Unity's coroutine and yield instruction types.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -16,59 +15,9 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current => null;
-
-        public bool MoveNext() => keepWaiting;
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float _until;
-
-        public WaitForSecondsRealtime(float time) => _until = Time.unscaledTime + time;
-
-        public override bool keepWaiting => Time.unscaledTime < _until;
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitUntil(Func<bool> predicate) => _predicate = predicate;
-
-        public override bool keepWaiting => !_predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitWhile(Func<bool> predicate) => _predicate = predicate;
-
-        public override bool keepWaiting => _predicate();
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; } = true;
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     /// <summary>
@@ -77,7 +26,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         private readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         internal bool done;
         private object _waiting;
@@ -87,7 +35,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             _stack.Push(routine);
         }
 
@@ -98,10 +45,6 @@ namespace UnityEngine
         {
             switch (_waiting)
             {
-                case WaitForEndOfFrame _:
-                    return end;
-                case WaitForFixedUpdate _:
-                    return fixedStep;
                 case WaitForSeconds _:
                     return !end && !fixedStep && Time.frameCount > _frame && Time.time >= _resumeAt;
                 case Coroutine c:

@@ -5,8 +5,6 @@ namespace UnityEngine.Advertisements
 {
     public enum ShowResult
     {
-        Failed,
-        Skipped,
         Finished
     }
 
@@ -17,10 +15,6 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool isInitialized { get; private set; }
-
-        public static bool isShowing => false;
-
         /// <summary>
         /// The placements shown so far, in order.
         /// </summary>
@@ -28,19 +22,9 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string gameId, bool testMode = false)
         {
-            isInitialized = true;
-        }
-
-        public static bool IsReady(string placementId = null)
-        {
-            return isInitialized;
         }
 
         public static void Show() => Show(null, null);
-
-        public static void Show(string placementId) => Show(placementId, null);
-
-        public static void Show(ShowOptions showOptions) => Show(null, showOptions);
 
         public static void Show(string placementId, ShowOptions showOptions)
         {

@@ -5,8 +5,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public struct Scene
@@ -20,11 +19,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static void LoadScene(string sceneName) => Host.pendingScene = sceneName;
-
-        /// <summary>
-        /// By build index: the scenes in the order the host registered them.
-        /// </summary>
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(Host.SceneName(sceneBuildIndex));
 
         public static Scene GetActiveScene() => new Scene { name = Host.activeScene };
 

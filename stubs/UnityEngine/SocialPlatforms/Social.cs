@@ -6,13 +6,6 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface ILocalUser
-    {
-        bool authenticated { get; }
-
-        void Authenticate(Action<bool> callback);
-    }
-
     public interface IScore
     {
         string leaderboardID { get; }
@@ -24,18 +17,6 @@ namespace UnityEngine.SocialPlatforms
         string id { get; }
         double percentCompleted { get; }
         bool completed { get; }
-    }
-
-    internal sealed class LocalUser : ILocalUser
-    {
-        public bool authenticated { get; private set; }
-
-        public void Authenticate(Action<bool> callback)
-        {
-            authenticated = true;
-            Debug.Log("Social: authenticated");
-            callback?.Invoke(true);
-        }
     }
 
     internal sealed class Score : IScore
@@ -59,8 +40,6 @@ namespace UnityEngine
     {
         private static readonly List<Score> _scores = new List<Score>();
         private static readonly Dictionary<string, Achievement> _achievements = new Dictionary<string, Achievement>();
-
-        public static ILocalUser localUser { get; } = new LocalUser();
 
         public static void ReportScore(long score, string board, Action<bool> callback)
         {

@@ -45,11 +45,5 @@ namespace UnityEngine.UI
             get { return _normalizedPosition.x; }
             set { normalizedPosition = new Vector2(value, _normalizedPosition.y); }
         }
-
-        public float verticalNormalizedPosition
-        {
-            get { return _normalizedPosition.y; }
-            set { normalizedPosition = new Vector2(_normalizedPosition.x, value); }
-        }
     }
 }
