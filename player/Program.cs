@@ -218,7 +218,7 @@ public static class Program
         // The line drawn so far, as it stands before the release clears it.
         var lines = Lines();
         Touch(b, Vector2.zero, TouchPhase.Ended);
-        return lines;
+        return lines.TrimEnd();
     }
 
     private static void Touch(Vector2 position, Vector2 delta, TouchPhase phase)
