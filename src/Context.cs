@@ -392,8 +392,9 @@ public class Leage : MonoBehaviour, ICompetition
 
     private void SimulateCurrentUserMatch()
     {
-        // Only the result is drawn and stored; the next ContinueLeage applies it to the teams.
-        _currentUserMatch.Result = (MatchResult)UnityEngine.Random.Range(0, 3);
+        // The teams' levels decide the result, which is stored; the next ContinueLeage loads the
+        // saved tour and applies it to the teams once.
+        _currentUserMatch.SimulateMatch();
         SaveCurrentMatchResult(_currentUserMatch.Result);
     }
 

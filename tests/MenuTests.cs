@@ -80,17 +80,30 @@ public class MenuTests
             Assert.Contains("_matchDayNumberHolder: 1", screen);
             var changeTeam = (Button)TestGame.Field(UIController.Instance, "_leageChangeTeamButton");
             Assert.True(changeTeam.gameObject.activeSelf);
-            screen = game.Run("call GameManager.SimulateMatch", "screen");
-            Assert.Contains("screen: UIController/_leageMatchResultScreen", screen);
-            Assert.NotEqual(MatchResult.None, Leage.Instance.CurrentUserMatch.Result);
-            Assert.Contains("_matchResultView/_homeTeamScoreHolder [_", screen);
-            screen = game.Run("call GameManager.StartLeage", "screen");
-            Assert.Contains("_matchDayNumberHolder: 2", screen);
-            // 8 teams: the user's match and the 6 others of the first tour, each counted once.
-            Assert.Equal(14, Table().Sum(t => t.Matches));
-            Assert.Equal(1, Table().Single(t => t.ShortName == "BRA").Matches);
-            Assert.Equal(Table().OrderBy(t => t).ToArray(), Table());
-            Assert.False(((Button)TestGame.Field(UIController.Instance, "_leageChangeTeamButton")).gameObject.activeSelf);
+            for (var day = 1; day <= 7; day++)
+            {
+                screen = game.Run("call GameManager.SimulateMatch", "screen");
+                Assert.Contains("screen: UIController/_leageMatchResultScreen", screen);
+                Assert.Contains("_matchResultView/_homeTeamScoreHolder [_", screen);
+                // Match's level rule: the higher level wins, equal levels draw, and a result whose
+                // value is the guest's level (clamped to 0..2) takes the home's.
+                var match = Leage.Instance.CurrentUserMatch;
+                int home = match.HomeTeam.Level, guest = match.GuestTeam.Level;
+                var byLevels = home > guest ? 0 : home < guest ? 1 : 2;
+                Assert.Equal((MatchResult)(byLevels == Mathf.Clamp(guest, 0, 2) ? Mathf.Clamp(home, 0, 2) : byLevels), match.Result);
+                screen = game.Run("call GameManager.StartLeage", "screen");
+                Assert.Equal(day, Table().Single(t => t.ShortName == "BRA").Matches);
+                Assert.Equal(Table().OrderBy(t => t).ToArray(), Table());
+                if (day == 1)
+                {
+                    Assert.Contains("_matchDayNumberHolder: 2", screen);
+                    // 8 teams: the user's match and the 6 others of the first tour, each counted once.
+                    Assert.Equal(14, Table().Sum(t => t.Matches));
+                    Assert.False(((Button)TestGame.Field(UIController.Instance, "_leageChangeTeamButton")).gameObject.activeSelf);
+                }
+            }
+            var place = Array.FindIndex(Table(), t => t.ShortName == "BRA");
+            Assert.Contains(place == 0 ? "_wonScreen" : place == 1 ? "_secondPlaceScreen" : "_loseScreen", screen);
         }
     }
 
