@@ -88,22 +88,85 @@ public class UIController : MonoBehaviour
 
     #region Screens
 
-    public void ShowStartScreen() => ShowScreen(_startScreen);
-    public void ShowCupSelectionScreen() => ShowScreen(_cupSelectionScreen);
-    public void ShowLeageSelectionScreen() => ShowScreen(_leageSelectionScreen);
-    public void ShowTeamSelectionScreen() => ShowScreen(_teamSelectionScreen);
-    public void ShowGroupStageScreen() => ShowScreen(_groupStageScreen);
-    public void ShowNextMatchScreen() => ShowScreen(_nextMatchScreen);
-    public void ShowPlayOffScreen() => ShowScreen(_playOffScreen);
-    public void ShowFinalMatchScreen() => ShowScreen(_finalMatchScreen);
-    public void ShowLeageMainScreen() => ShowScreen(_leageMainScreen);
-    public void ShowLeageMatchResultScreen() => ShowScreen(_leageMatchResultScreen);
-    public void ShowFriendlyMatchScreen() => ShowScreen(_friendlyMatchScreen);
-    public void ShowOptionsScreen() => ShowScreen(_optionsScreen);
-    public void ShowStoreScreen() => ShowScreen(_storeScreen);
-    public void ShowWonScreen() => ShowScreen(_wonScreen);
-    public void ShowSecondPlaceScreen() => ShowScreen(_secondPlaceScreen);
-    public void ShowLoseScreen() => ShowScreen(_loseScreen);
+    public void ShowStartScreen()
+    {
+        ShowScreen(_startScreen);
+    }
+
+    public void ShowCupSelectionScreen()
+    {
+        ShowScreen(_cupSelectionScreen);
+    }
+
+    public void ShowLeageSelectionScreen()
+    {
+        ShowScreen(_leageSelectionScreen);
+    }
+
+    public void ShowTeamSelectionScreen()
+    {
+        ShowScreen(_teamSelectionScreen);
+    }
+
+    public void ShowGroupStageScreen()
+    {
+        ShowScreen(_groupStageScreen);
+    }
+
+    public void ShowNextMatchScreen()
+    {
+        ShowScreen(_nextMatchScreen);
+    }
+
+    public void ShowPlayOffScreen()
+    {
+        ShowScreen(_playOffScreen);
+    }
+
+    public void ShowFinalMatchScreen()
+    {
+        ShowScreen(_finalMatchScreen);
+    }
+
+    public void ShowLeageMainScreen()
+    {
+        ShowScreen(_leageMainScreen);
+    }
+
+    public void ShowLeageMatchResultScreen()
+    {
+        ShowScreen(_leageMatchResultScreen);
+    }
+
+    public void ShowFriendlyMatchScreen()
+    {
+        ShowScreen(_friendlyMatchScreen);
+    }
+
+    public void ShowOptionsScreen()
+    {
+        ShowScreen(_optionsScreen);
+    }
+
+    public void ShowStoreScreen()
+    {
+        ShowScreen(_storeScreen);
+    }
+
+    public void ShowWonScreen()
+    {
+        ShowScreen(_wonScreen);
+    }
+
+    public void ShowSecondPlaceScreen()
+    {
+        ShowScreen(_secondPlaceScreen);
+    }
+
+    public void ShowLoseScreen()
+    {
+        ShowScreen(_loseScreen);
+    }
 
     private void ShowScreen(GameObject screen)
     {
