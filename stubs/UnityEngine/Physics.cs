@@ -26,8 +26,8 @@ namespace UnityEngine
         #region STEP
 
         /// <summary>
-        /// Moves every live non-kinematic body, then resolves the contacts of their spheres: a pair that
-        /// did not touch in the step before sends OnCollisionEnter (OnTriggerEnter for a trigger) to both.
+        /// Moves every live non-kinematic body, then resolves the contacts of their spheres with the other
+        /// shapes: a pair that did not touch in the step before sends OnCollisionEnter to both.
         /// </summary>
         internal static void Step(float dt)
         {
@@ -43,26 +43,15 @@ namespace UnityEngine
             {
                 foreach (Collider other in colliders)
                 {
-                    if (other == sphere || other.attachedRigidbody == sphere.attachedRigidbody
-                        || (other is SphereCollider s && spheres.IndexOf(s) >= 0 && spheres.IndexOf(s) < spheres.IndexOf(sphere)))
+                    if (other == sphere || other.attachedRigidbody == sphere.attachedRigidbody)
                     {
                         continue;
                     }
                     if (Overlap(sphere, other, out Vector3 normal, out Vector3 point, out float depth))
                     {
                         touching.Add((sphere, other));
-                        bool entered = !_touching.Contains((sphere, other));
-                        if (sphere.isTrigger || other.isTrigger)
-                        {
-                            if (entered)
-                            {
-                                sphere.gameObject.SendMessageToAll("OnTriggerEnter", other);
-                                other.gameObject.SendMessageToAll("OnTriggerEnter", sphere);
-                            }
-                            continue;
-                        }
-                        Resolve(sphere.attachedRigidbody, other.attachedRigidbody, normal, depth);
-                        if (entered)
+                        Resolve(sphere.attachedRigidbody, normal, depth);
+                        if (!_touching.Contains((sphere, other)))
                         {
                             sphere.gameObject.SendMessageToAll("OnCollisionEnter", Describe(other, point));
                             other.gameObject.SendMessageToAll("OnCollisionEnter", Describe(sphere, point));
@@ -82,19 +71,10 @@ namespace UnityEngine
         private static bool Overlap(SphereCollider sphere, Collider other, out Vector3 normal, out Vector3 point, out float depth)
         {
             Vector3 center = sphere.worldCenter;
-            float radius = sphere.worldRadius, distance;
-            if (other is SphereCollider otherSphere)
-            {
-                Vector3 offset = center - otherSphere.worldCenter;
-                distance = offset.magnitude;
-                normal = distance > 0f ? offset / distance : Vector3.up;
-                point = otherSphere.worldCenter + normal * otherSphere.worldRadius;
-                depth = radius + otherSphere.worldRadius - distance;
-                return depth > -ContactOffset;
-            }
+            float radius = sphere.worldRadius;
             Bounds box = other.bounds;
             point = box.ClosestPoint(center);
-            distance = (center - point).magnitude;
+            float distance = (center - point).magnitude;
             if (distance > 0f)
             {
                 normal = (center - point) / distance;
@@ -125,25 +105,19 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Pushes the bodies apart along the normal and bounces their approach speed.
+        /// Pushes the body out of the still shape along the normal and bounces its approach speed.
         /// </summary>
-        private static void Resolve(Rigidbody body, Rigidbody other, Vector3 normal, float depth)
+        private static void Resolve(Rigidbody body, Vector3 normal, float depth)
         {
-            bool otherMoves = other != null && !other.isKinematic;
-            Vector3 otherVelocity = other != null ? other.velocity : Vector3.zero;
-            Vector3 relative = otherVelocity - body.velocity;
-            float share = otherMoves ? other.mass / (body.mass + other.mass) : 1f;
             if (depth > 0f)
             {
-                body.transform.position += normal * (depth * share);
-                if (otherMoves) other.transform.position -= normal * (depth * (1f - share));
+                body.transform.position += normal * depth;
             }
-            float approach = Vector3.Dot(relative, normal);
+            float approach = -Vector3.Dot(body.velocity, normal);
             if (approach > 0f)
             {
                 float change = approach > BounceThreshold ? approach * (1f + Restitution) : approach;
-                body.velocity += normal * (change * share);
-                if (otherMoves) other.velocity -= normal * (change * (1f - share));
+                body.velocity += normal * change;
             }
         }
 

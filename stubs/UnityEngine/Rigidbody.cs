@@ -6,38 +6,33 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         private Vector3 _acceleration;
-        private Vector3 _velocityChange;
 
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
 
-        /// <summary>Force and Acceleration act over the next fixed step; Impulse and VelocityChange at once in it.</summary>
+        /// <summary>Force and Acceleration act over the next fixed step.</summary>
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             switch (mode)
             {
                 case ForceMode.Force: _acceleration += force / mass; break;
                 case ForceMode.Acceleration: _acceleration += force; break;
-                case ForceMode.Impulse: _velocityChange += force / mass; break;
-                case ForceMode.VelocityChange: _velocityChange += force; break;
             }
         }
 
         /// <summary>
         /// One semi-implicit Euler step: velocity from gravity and the forces added since the last
-        /// step, then drag, then the transform moves.
+        /// step, then the transform moves.
         /// </summary>
         internal void Integrate(float dt)
         {
             if (!isKinematic)
             {
-                Vector3 v = velocity + (_acceleration + (useGravity ? Physics.gravity : Vector3.zero)) * dt + _velocityChange;
-                velocity = v * Math.Max(0f, 1f - drag * dt);
+                velocity += (_acceleration + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
                 angularVelocity *= Math.Max(0f, 1f - angularDrag * dt);
                 transform.position += velocity * dt;
                 float degrees = angularVelocity.magnitude * dt * Mathf.Rad2Deg;
@@ -46,7 +41,7 @@ namespace UnityEngine
                     transform.rotation = Quaternion.AngleAxis(degrees, angularVelocity) * transform.rotation;
                 }
             }
-            _acceleration = _velocityChange = Vector3.zero;
+            _acceleration = Vector3.zero;
         }
     }
 }

@@ -1,10 +1,9 @@
 // Engine stand-in: UnityEngine.Transform and RectTransform (parent/child world-local math).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform _parent;
@@ -25,8 +24,6 @@ namespace UnityEngine
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
-
-        public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
         public Transform Find(string n)
         {
