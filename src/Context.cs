@@ -28,7 +28,7 @@ public class Leage : MonoBehaviour, ICompetition
 
     #region Properties
 
-    public bool IsActive { get; private set; }
+    public bool IsActive { get { return _isActive; } }
     public TeamModel UserTeamModel { get; private set; }
     public Match<TeamModel> CurrentUserMatch { get { return _currentUserMatch; } }
     public CompetitionFeatures Features { get { return _leageFeatures; } }
@@ -491,7 +491,7 @@ public class Leage : MonoBehaviour, ICompetition
     private void ClearLeage()
     {
         DataManagingUtility<LeageData>.ClearData("/Leage_save.binary");
-        PlayerPrefs.SetInt("isStarted", 0);
+        PlayerPrefs.SetInt("isLeageStarted", 0);
         SaveCurrentMatchResult(MatchResult.None);
     }
 

@@ -240,13 +240,15 @@ public class InMatchResultView : IHighlightable
     }
 
     /// <summary>
-    /// On a win both button objects keep their current state. Otherwise the victory button is
-    /// hidden and the lose/draw button is shown.
+    /// On a win the victory button is shown and the lose/draw button hidden. Otherwise the victory
+    /// button is hidden and the lose/draw button is shown.
     /// </summary>
     private void SetContinueButton(MatchResult matchResult)
     {
         if (matchResult == MatchResult.Won)
         {
+            _victoryButton.SetActive(true);
+            _loseAndDrawButton.SetActive(false);
             return;
         }
 

@@ -28,8 +28,8 @@ void  LateUpdate ()
 		}
 		else
 		{
-			// Snaps at once, turning the local -Z axis, not +Z, toward the target.
-			_myTransform.rotation = Quaternion.FromToRotation(- Vector3.forward, 
+			// Snaps at once, turning the local +Z axis toward the target.
+			_myTransform.rotation = Quaternion.FromToRotation(Vector3.forward, 
 			(new Vector3(target.position.x, target.position.y, target.position.z)- _myTransform.position).normalized);
 
 		}

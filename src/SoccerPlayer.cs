@@ -37,15 +37,21 @@ public class SoccerPlayer : MonoBehaviour
         {
             return;
         }
+        if (_currentState != null)
+        {
+            _currentState.DisableState();
+        }
         InitializeCurrentState();
         ResetTransform();
     }
 
     void OnDestroy()
     {
-        // Unsubscribes the state from static events; a wall player never enabled has no state and
-        // this throws on null.
-        _currentState.DisableState();
+        // Unsubscribes the state from static events; a wall player never enabled has no state.
+        if (_currentState != null)
+        {
+            _currentState.DisableState();
+        }
     }
 
     private void ResetTransform()

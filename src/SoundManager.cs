@@ -42,7 +42,7 @@ public class SoundManager : MonoBehaviour
     public static AudioSource PlayInBackground(AudioClip clip, float volume = 1, bool loop = false, AudioMixerGroup output = null)
     {
         // The previous background source fades while the new one starts; on the first call there
-        // is none and FadeOut returns at once.
+        // is none, and a finished one may be reused for the new clip, so FadeOut returns at once.
         instance.StartCoroutine(instance.FadeOut(background));
         background = Play(clip, volume, loop, output);
         return background;
@@ -79,7 +79,7 @@ public class SoundManager : MonoBehaviour
 
     IEnumerator FadeOut(AudioSource source)
     {
-        if (source == null)
+        if (source == null || !source.isPlaying)
         {
             yield break;
         }

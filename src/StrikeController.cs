@@ -90,6 +90,7 @@ public class StrikeController : MonoBehaviour
             if (touch.phase == TouchPhase.Began)
             {
             	// A touch that does not begin on the ball is ignored for its whole length.
+            	swipeStarted = false;
             	if (!SwipeIsAllowed(touch.position)) return;
 
                 StartSwipe();

@@ -143,6 +143,7 @@ public class SwipeVisualizer : MonoBehaviour
     private void Begin()
     {
         if (OnSwipeStarted != null) OnSwipeStarted();
+        lastSwipe.positions.Clear();
         _stopped = false;
     }
 

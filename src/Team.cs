@@ -59,7 +59,7 @@ public class Team : MonoBehaviour, IComparable<Team>
     {
         unchecked
         {
-            return (base.GetHashCode() * 397) ^ (_model != null ? _model.GetHashCode() : 0);
+            return _model != null ? _model.GetHashCode() : 0;
         }
     }
 

@@ -46,6 +46,14 @@ public class MatchTests
         return ((GameObject)TestGame.Field(TestGame.Field(MatchLogic.Instance, "_inMatchResultView"), field)).activeInHierarchy;
     }
 
+    private static void ComputerKicksGoWide()
+    {
+        // The computer's kicks all go wide to the right.
+        var parameters = typeof(StrikeController).GetField("_aiStrikeParameters", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(TestGame.Field(MatchLogic.Instance, "_aiStrikeController"));
+        parameters.GetType().GetField("AllowableLeftPoint").SetValue(parameters, -1f);
+        parameters.GetType().GetField("AllowableRightPoint").SetValue(parameters, 1.02f);
+    }
+
     private static PlayerStatistics Statistics()
     {
         return (PlayerStatistics)typeof(PlayerStatisticsHandler).GetField("_playerStatistics", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
@@ -127,6 +135,10 @@ public class MatchTests
             Assert.Contains(wallPlayers, p => p.GetComponent<Animator>().GetInteger("WallIdleAnimationType") != 0);
             Assert.Contains("Run", Host.FiredTriggers(AnimatorOf(Object.FindObjectOfType<Runner>())));
 
+            // A swipe that lifts short of a strike, then one begun off the ball: neither strikes.
+            game.Run("swipe 540 960 540 1000 0.1", "swipe 540 1300 540 1800 0.2", "wait 0.5");
+            Assert.True(StrikeController.StrikeIsAllowed);
+
             // A swipe by hand from the ball, to the left into the wall: the line follows it, the strike clears it.
             var line = Object.FindObjectOfType<SwipeVisualizer>().GetComponent<LineRenderer>();
             var ball = Camera.main.WorldToScreenPoint(Ball.BallTransform.position);
@@ -137,6 +149,7 @@ public class MatchTests
                 Host.RunFrame(1 / 60f);
             }
             Assert.Equal(12, line.positionCount);
+            Assert.Equal(12, SwipeVisualizer.lastSwipe.positions.Count);
             Host.Touches(new Touch { position = new Vector2(ball.x - 240, ball.y + 480), phase = TouchPhase.Ended });
             Host.RunFrame(1 / 60f);
             Assert.Equal(0, line.positionCount);
@@ -147,6 +160,11 @@ public class MatchTests
             Assert.Contains(wallPlayers, p => Host.FiredTriggers(p.GetComponent<Animator>()).Contains("WallStateSpatInFace"));
             game.Run("wait 1");
             Assert.Equal("M----", Row("_userTeamShots"));
+
+            // Without smoothing the camera snaps to face the ball.
+            Object.FindObjectOfType<SmoothLookAt>().smooth = false;
+            game.Run("wait 0.1");
+            Assert.True(Vector3.Angle(Ball.BallTransform.position - Camera.main.transform.position, Camera.main.transform.forward) < 1);
         }
     }
 
@@ -166,10 +184,7 @@ public class MatchTests
             UIController.Instance.StartPlayOffButton.onClick.Invoke();
             Assert.True(Cup.Instance.CurrentMatchIsPlayOff);
             game.Run("call GameManager.StartMatch", "wait 1");
-            // The computer's kicks all go wide to the right.
-            var parameters = typeof(StrikeController).GetField("_aiStrikeParameters", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(TestGame.Field(MatchLogic.Instance, "_aiStrikeController"));
-            parameters.GetType().GetField("AllowableLeftPoint").SetValue(parameters, -1f);
-            parameters.GetType().GetField("AllowableRightPoint").SetValue(parameters, 1.02f);
+            ComputerKicksGoWide();
 
             Rounds(game, 5, Miss);
             Assert.Equal("MMMMM", Row("_userTeamShots"));
@@ -213,7 +228,7 @@ public class MatchTests
 
     /// <summary>
     /// The user plays as the guest and loses: the screen says so, the ad panel's video gives one
-    /// more try, and the friendly keeps the result from the home side's view.
+    /// more try, won here, and the friendly keeps the result from the home side's view.
     /// </summary>
     [Fact]
     public void ALostMatchAsTheGuestGetsOneExtraLifeAndIsKeptFromTheHomeSidesView()
@@ -240,14 +255,16 @@ public class MatchTests
             Assert.Equal("-----", Row("_userTeamShots"));
             Assert.Equal("0", ((InMatchView)TestGame.Field(MatchLogic.Instance, "_inMatchView")).UserGoalsCount.text);
 
-            Rounds(game, 5, Miss);
-            Assert.True(ResultObjectShown("_resultScreen"));
+            // The restarted match is won: the same result screen now offers the victory button.
+            ComputerKicksGoWide();
+            Rounds(game, 5, Goal);
+            Assert.Equal("YOU WON", ResultText("_resultTitle"));
             Assert.False(ResultObjectShown("_adPanel"));
-            var result = ResultText("_resultTitle") == "YOU LOSE" ? MatchResult.Lose : MatchResult.Draw;
+            Assert.False(ResultObjectShown("_loseAndDrawButton"));
 
-            game.Run("click _loseAndDrawButton", "wait 1");
+            game.Run("click _victoryButton", "wait 1");
             Assert.Contains("ad: video", game.Run("screen"));
-            Assert.Equal((int)Match<TeamModel>.ReverseMatchResult(result), PlayerPrefs.GetInt("FRIENDLY_RESULT"));
+            Assert.Equal((int)MatchResult.Lose, PlayerPrefs.GetInt("FRIENDLY_RESULT"));
         }
     }
 }

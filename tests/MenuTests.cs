@@ -104,6 +104,7 @@ public class MenuTests
             }
             var place = Array.FindIndex(Table(), t => t.ShortName == "BRA");
             Assert.Contains(place == 0 ? "_wonScreen" : place == 1 ? "_secondPlaceScreen" : "_loseScreen", screen);
+            Assert.Equal(0, Leage.Instance.LeageMarker);
         }
     }
 
@@ -217,6 +218,13 @@ public class MenuTests
             Assert.True(music.isPlaying && music.volume < 0.6f);
             game.Run("wait 0.6");
             Assert.False(music.isPlaying);
+
+            // A background clip that has ended leaves its idle source to the next one, unfaded.
+            SoundManager.PlayInBackground(shortClip);
+            game.Run("wait 0.2");
+            var next = SoundManager.PlayInBackground(AudioClip.Create("Next", 441000, 1, 44100, false));
+            game.Run("wait 1.1");
+            Assert.True(next.isPlaying && next.volume == 1);
         }
     }
 
