@@ -87,11 +87,11 @@ public class Leage : MonoBehaviour, ICompetition
 
     private LeageFeatures TEMP_GetFeatures()
     {
-        var texteasset = DataManagingUtility<TextAsset>.LoadDataFromResources<TextAsset>("TournamentTeamsList/Friendly");
-        var teamSN = texteasset.text;
-        var TempFeatures = new LeageFeatures
+        var textAsset = DataManagingUtility<TextAsset>.LoadDataFromResources<TextAsset>("TournamentTeamsList/Friendly");
+        var teamNames = textAsset.text;
+        var tempFeatures = new LeageFeatures
         {
-            CompetitionTeams = teamSN.Split(new[] {"\r\n", "\n", " "}, StringSplitOptions.None),
+            CompetitionTeams = teamNames.Split(new[] {"\r\n", "\n", " "}, StringSplitOptions.None),
             HalfLevelMaximum = 0.15f,
             IsUnlocked = true,
             LasTournamentResult = TournamentResult.None,
@@ -100,7 +100,7 @@ public class Leage : MonoBehaviour, ICompetition
             TeamDifficultyFactor = 3,
             TournamentType = Tournament.Advanced
         };
-        return TempFeatures;
+        return tempFeatures;
     }
 
     private void TEMP_ChangeFeatures()

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SoccerPlayerInFieldStateMachine : StateMachineBehaviour
 {
-    private int _movedleAnimationTypeValue;
+    private int _moveIdleAnimationTypeValue;
     private string _moveIdleAnimationTypeName = "MoveStateAnimationType";
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
@@ -22,13 +22,13 @@ public class SoccerPlayerInFieldStateMachine : StateMachineBehaviour
     private void UpdateAnimation(Animator animator)
     {
         UpdateAnimationTypeValue();
-        animator.SetInteger(_moveIdleAnimationTypeName, _movedleAnimationTypeValue);
-        Debug.Log("UpdatingAnimation to " + _movedleAnimationTypeValue);
+        animator.SetInteger(_moveIdleAnimationTypeName, _moveIdleAnimationTypeValue);
+        Debug.Log("UpdatingAnimation to " + _moveIdleAnimationTypeValue);
     }
 
     private void UpdateAnimationTypeValue()
     {
         // Integer Random.Range excludes the upper bound, so the value is 0 or 1.
-        _movedleAnimationTypeValue = Random.Range(0, 2);
+        _moveIdleAnimationTypeValue = Random.Range(0, 2);
     }
 }

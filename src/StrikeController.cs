@@ -119,16 +119,16 @@ public class StrikeController : MonoBehaviour
 
                 //normal steps
 
-                Vector3 mousePos = touch.position;
+                Vector3 touchPos = touch.position;
                 // Length only grows by movement since the last Moved sample, but every frame
                 // lowers the average speed.
-                CalculateSwipeSpeed(Vector2.Distance(mousePos, lastTouchPos));
+                CalculateSwipeSpeed(Vector2.Distance(touchPos, lastTouchPos));
                 VisualizeSwipeSpeed();
 
                 if (touch.phase == TouchPhase.Moved)
                 {
-                    swipePositions.Add(mousePos);
-                    lastTouchPos = mousePos;
+                    swipePositions.Add(touchPos);
+                    lastTouchPos = touchPos;
                 }
             }
         }

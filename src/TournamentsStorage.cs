@@ -76,16 +76,16 @@ public class TournamentsStorage : MonoBehaviour
     /// Does nothing before the list is loaded. It replaces the entry by tournament type and then
     /// saves the whole list.
     /// </summary>
-    public void SetCupFeature(CupFeatures CupFeatures)
+    public void SetCupFeature(CupFeatures cupFeatures)
     {
         if (CupFeaturesList == null) return;
-        int index = CupFeaturesList.FindIndex(v => v.TournamentType == CupFeatures.TournamentType);
+        int index = CupFeaturesList.FindIndex(v => v.TournamentType == cupFeatures.TournamentType);
         if (index == -1)
         {
             Debug.LogWarning("No such tournament in list!");
             return;
         }
-        CupFeaturesList[index] = CupFeatures;
+        CupFeaturesList[index] = cupFeatures;
         SaveCupFeatures();
     }
 
@@ -282,18 +282,18 @@ public class TournamentsStorage : MonoBehaviour
         }
     }
 
-    private void InitializeTournamentView(TournamentView tournamentView, CupFeatures CupFeatures)
+    private void InitializeTournamentView(TournamentView tournamentView, CupFeatures cupFeatures)
     {
         // The enum name upper-cased, e.g. SemiPro shows as "SEMIPRO".
-        tournamentView.SetTitle(CupFeatures.TournamentType.ToString().ToUpper());
-        tournamentView.SetPrice(CupFeatures.PriceToUnlock);
-        tournamentView.SetReward(CupFeatures.Reward);
-        tournamentView.SetResultIcon(GetResultIcon(CupFeatures.LasTournamentResult));
+        tournamentView.SetTitle(cupFeatures.TournamentType.ToString().ToUpper());
+        tournamentView.SetPrice(cupFeatures.PriceToUnlock);
+        tournamentView.SetReward(cupFeatures.Reward);
+        tournamentView.SetResultIcon(GetResultIcon(cupFeatures.LasTournamentResult));
         // The locked panel and unlock button show only while locked. The play button shows only
         // when unlocked.
-        tournamentView.SetLockedPanelActive(!CupFeatures.IsUnlocked);
-        tournamentView.SetPlayButtonState(CupFeatures.IsUnlocked);
-        tournamentView.SetUnlockButtonState(!CupFeatures.IsUnlocked);
+        tournamentView.SetLockedPanelActive(!cupFeatures.IsUnlocked);
+        tournamentView.SetPlayButtonState(cupFeatures.IsUnlocked);
+        tournamentView.SetUnlockButtonState(!cupFeatures.IsUnlocked);
     }
 
     private Sprite GetResultIcon(TournamentResult tournamentResult)
