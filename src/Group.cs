@@ -43,15 +43,13 @@ public class Group<T> where T : TeamModel
     public Group<T> GetSortedInstance()
     {
         // Sorts this group in place and returns the same instance, not a copy.
-        var group = this;
-        group.Sort();
-        return group;
+        Sort();
+        return this;
     }
 
 	private long GetNumberOfMatchesInGroup(int teamsInGroup)
     {
         // n choose 2; for 4 teams, 24 / 2 / 2 = 6 matches.
-        var matches = MathUtility.Factorial(teamsInGroup) / MathUtility.Factorial(teamsInGroup - 2) / MathUtility.Factorial(2);
-        return matches;
+        return MathUtility.Factorial(teamsInGroup) / MathUtility.Factorial(teamsInGroup - 2) / MathUtility.Factorial(2);
     }
 }

@@ -96,10 +96,7 @@ public class Match<T> where T : TeamModel
     /// </summary>
     private void GenerateMatchResult(T homeTeam, T guestTeam, bool inPlayOffMode)
     {
-        var homeTeamPlayOffLevel = homeTeam.Level;
-        var guestTeamPlayOffLevel = guestTeam.Level;
-
-        var result = homeTeamPlayOffLevel > guestTeamPlayOffLevel
+        var result = homeTeam.Level > guestTeam.Level
             ? MatchResult.Won
             : MatchResult.Lose;
 

@@ -9,7 +9,7 @@ public class ObjectCreator<T> : MonoBehaviour where T : Component
     public static T CreateObjectWithComponent(T component, Transform parent)
     {
         // With false, the clone keeps its local position, rotation and scale under parent.
-        return Instantiate(component, parent, false) as T;
+        return Instantiate(component, parent, false);
     }
 
 }

@@ -74,8 +74,7 @@ public class SwipeVisualizer : MonoBehaviour
             var touch = Input.GetTouch(0);
             if (touch.phase == TouchPhase.Began)
             {
-                var touchStart = Input.GetTouch(0);
-                if (!TouchIsAllowed(touchStart.position)) return;
+                if (!TouchIsAllowed(touch.position)) return;
                 Begin();
             }
             else if (touch.phase == TouchPhase.Moved && !_stopped && Time.timeScale > 0)

@@ -57,10 +57,7 @@ public class Team : MonoBehaviour, IComparable<Team>
 
     public override int GetHashCode()
     {
-        unchecked
-        {
-            return _model != null ? _model.GetHashCode() : 0;
-        }
+        return _model != null ? _model.GetHashCode() : 0;
     }
 
     /// <summary>

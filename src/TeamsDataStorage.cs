@@ -29,8 +29,7 @@ public static class TeamsDataStorage
     
     static Team[] LoadAllTeams(string[] teamNames)
     {
-        var teams = GetFilteredTeams(teamNames);
-        return teams;
+        return GetFilteredTeams(teamNames);
     }
 
     private static Team[] GetFilteredTeams(string[] requiredTeamNames)
