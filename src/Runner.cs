@@ -29,7 +29,7 @@ public class Runner : MonoBehaviour
 
     private void SignForEvents()
     {
-        // SignForEvents is never called in the shown code, so ResetPosition is not subscribed.
+        // SignForEvents is never called, so ResetPosition is not subscribed.
         MatchLogic.OnNextTurn += ResetPosition;
     }
 

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The menu's jobs (issues 2, 4, 6 and 7) through the menu scene as the player builds it.
+/// The menu's modes and services through the menu scene as the player builds it.
 /// </summary>
 public class MenuTests
 {
